@@ -26,12 +26,12 @@ public class Common_UserControls_flotr_line_aspx : System.Web.UI.Page
     {
         // A missing parameter gives null here. Because Split is then called on it in
         // SetLineScript, pointergroup, pointervalue and pointername must be present.
-        m_KeyWidth = Server.UrlDecode(Request.QueryString["width"]);
-        m_KeyHeight = Server.UrlDecode(Request.QueryString["height"]);
-        m_KeyMaxValue = Server.UrlDecode(Request.QueryString["maxvalue"]);
-        m_KeyPointerName = Server.UrlDecode(Request.QueryString["pointername"]);
-        m_KeyPointerGroup = Server.UrlDecode(Request.QueryString["pointergroup"]);
-        m_KeyPointerValue = Server.UrlDecode(Request.QueryString["pointervalue"]);
+        m_KeyWidth = Request.QueryString["width"];
+        m_KeyHeight = Request.QueryString["height"];
+        m_KeyMaxValue = Request.QueryString["maxvalue"];
+        m_KeyPointerName = Request.QueryString["pointername"];
+        m_KeyPointerGroup = Request.QueryString["pointergroup"];
+        m_KeyPointerValue = Request.QueryString["pointervalue"];
     }
 
     protected void Page_Load(object sender, EventArgs e)
@@ -57,8 +57,9 @@ public class Common_UserControls_flotr_line_aspx : System.Web.UI.Page
         this.Page.ClientScript.RegisterClientScriptInclude("canvastext", ProjSettings.ResoveURL("Common/Scripts/flotr/canvastext.js", this.Page));
         this.Page.ClientScript.RegisterClientScriptInclude("flotr", ProjSettings.ResoveURL("Common/Scripts/flotr/flotr.js", this.Page));
 
-        // Width and height go into the style exactly as received, without being parsed.
-        this.divContainer.Attributes["style"] = "width:" + m_KeyWidth + "px;height:" + m_KeyHeight + "px";
+        // Width and height go into the style only as numbers; anything else becomes null, which
+        // the browser ignores.
+        this.divContainer.Attributes["style"] = "width:" + ToScriptNumber(m_KeyWidth) + "px;height:" + ToScriptNumber(m_KeyHeight) + "px";
     }
 
     /// <summary>
